@@ -39,7 +39,7 @@ namespace Arkanoid
 			// Saved before any clip is set so Escape can restore it.
 			originalCursorClip = Cursor.Clip;
 			player = new Sprite();
-			player.LoadImage( "Graphics\\paddle.gif" );
+			player.LoadImage( "Graphics/paddle.gif" );
 			player.Bounds = backBuffer.ClientRectangle;
 			// Centres the paddle; e.g. width 800, paddle 100 gives X = 350.
 			player.X = backBuffer.ClientRectangle.Width / 2 - player.Width / 2F;

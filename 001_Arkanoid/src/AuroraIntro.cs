@@ -36,10 +36,10 @@ namespace Arkanoid
 			initialTickCount = Environment.TickCount;
 
 			logo = new Sprite();
-			logo.LoadImage( "Graphics\\aurora1.jpg" );
+			logo.LoadImage( "Graphics/aurora1.jpg" );
 
 			fadeOut = new Sprite();
-			fadeOut.LoadImage( "Graphics\\aurora2.jpg" );
+			fadeOut.LoadImage( "Graphics/aurora2.jpg" );
 			fadeOut.Opacity = 0;
 
 			sound = new Sound();

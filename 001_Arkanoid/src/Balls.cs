@@ -6,12 +6,16 @@ namespace Arkanoid
 {
 	public class Balls : Aurora.SpriteList
 	{
+		public Balls( Rectangle b, Sprite p, Blocks bl )
+		{
+			bounds = b;
+			player = p;
+			blocks = bl;
+			ballImage = new Bitmap( "Graphics/ball.gif" );
+			rand = new System.Random();
+		}
 		public override void Update()
 		{
-			//Add a new ball if there are none remaining
-			if( ballsRemaining == 0 )
-				ResetBall();
-
 			// Removing a ball breaks out of the loop, so balls after it skip this frame.
 			for( int i = 0; i < base.Count; i ++ )
 			{
@@ -82,6 +86,11 @@ namespace Arkanoid
 					default: break;
 				}
 			}
+
+			//Add a new ball if there are none remaining; done after the loop, so AddBall never
+			//finds the list empty between frames
+			if( ballsRemaining == 0 )
+				ResetBall();
 		}
 		public void AddBall()
 		{

@@ -19,7 +19,7 @@ namespace Arkanoid
 		public override void Reset()
 		{
 			bg = new Sprite();
-			bg.LoadImage( "Graphics\\menu.jpg" );
+			bg.LoadImage( "Graphics/menu.jpg" );
 		}
 		public override bool Update()
 		{

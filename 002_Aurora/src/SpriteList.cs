@@ -129,7 +129,7 @@ namespace Aurora
 			{
 				Sprite node = this.head;
 				int i = 0;
-				if (index < 0 || index > this.Count)
+				if (index < 0 || index >= this.Count)
 					throw new ArgumentOutOfRangeException();
 				while (i != index)
 				{
