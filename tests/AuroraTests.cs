@@ -19,6 +19,7 @@ namespace Arkanoid.Tests
 			s.SetImage(image);
 			return s;
 		}
+
 		[Fact]
 		public void BoundsKeepTheWholeSpriteInside()
 		{
