@@ -47,7 +47,7 @@ namespace Arkanoid
 		private static readonly Color[] rowColors = {
 			Color.Red, Color.Orange, Color.Gold, Color.LimeGreen, Color.DeepSkyBlue, Color.SlateBlue, Color.Violet };
 		// Each column is 80 pixels wide and each row 26 high, so ten columns fill an 800 wide
-		// area and seven rows end at 262, above the ball's start.
+		// area and seven rows end at 258, above the ball's start at 321.
 		private static readonly int columnWidth = 80, rowHeight = 26, top = 80, gap = 4;
 
 		public int BlocksRemaining
