@@ -2,7 +2,7 @@
  * Exports PlaySound as Aurora.Sound declares it. Nothing is played: the call reads the
  * file's RIFF/WAVE header and blocks for as long as the sound lasts, as the real call does
  * with no flags, then returns 1. It returns 0 at once when the file can't be read or isn't
- * a WAVE file. Built into libwinmm.so by 002_Aurora/Aurora.csproj. */
+ * a WAVE file. Built into libwinmm.so by Aurora/Aurora.csproj. */
 #include <stdio.h>
 #include <stdint.h>
 #include <string.h>
