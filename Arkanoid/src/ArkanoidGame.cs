@@ -79,7 +79,7 @@ namespace Arkanoid
 
 			if ( showWarningMessage ){
 				string s = "Click on the game to lock the mouse. Press Escape at any time to free the mouse.";
-				Font f = new Font( "Arial", (float)14, FontStyle.Bold | FontStyle.Italic );
+				Font f = new Font( "Arial", 14, FontStyle.Bold | FontStyle.Italic );
 				SizeF sz = g.MeasureString( s, f );
 				// Right-aligns the hint using the bold italic measure, though it is drawn in
 				// regular Arial.

@@ -19,7 +19,7 @@ namespace Arkanoid
 			// Removing a ball breaks out of the loop, so balls after it skip this frame.
 			for( int i = 0; i < base.Count; i ++ )
 			{
-				Sprite s = (Sprite)base[i];
+				Sprite s = base[i];
 
 				s.Physics();
 
@@ -63,11 +63,11 @@ namespace Arkanoid
 
 					//arbitrary slow down of middle
 					if( relSpot >= 0.4 && relSpot <= 0.6 )
-						s.Velocity.X *= (float)0.25;
+						s.Velocity.X *= 0.25F;
 
 					//arbitrary speed up of ends
 					if( xCenter < player.X || xCenter > player.X + player.Width )
-						s.Velocity.X *= (float)1.3;
+						s.Velocity.X *= 1.3F;
 
 					s.Velocity.Y *= -1;
 

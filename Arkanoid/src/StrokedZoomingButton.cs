@@ -46,11 +46,11 @@ namespace Arkanoid
 			// direction, then the main colour at 2,2 on top, so a 2-pixel border shows around the
 			// text.
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect1);
-			rect3.Offset((float)(x1 * 2), 0);
+			rect3.Offset(x1 * 2, 0);
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect3);
-			rect2.Offset(0, (float)(x1 * 2));
+			rect2.Offset(0, x1 * 2);
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect2);
-			rectF1.Offset((float)(x1 * 2), (float)(y1 * 2));
+			rectF1.Offset(x1 * 2, y1 * 2);
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rectF1);
 			rect1.Offset(x1, y1);
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor2), rect1);
