@@ -48,7 +48,7 @@ namespace Arkanoid
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect1);
 			rect3.Offset(x1 * 2, 0);
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect3);
-			rect2.Offset(0, x1 * 2);
+			rect2.Offset(0, y1 * 2);
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect2);
 			rectF1.Offset(x1 * 2, y1 * 2);
 			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rectF1);
