@@ -45,22 +45,22 @@ namespace Aurora
 		public void Draw(Graphics g)
 		{
 			Sprite temp;
-			Sprite prev = null;
+			Sprite nextToDraw = null;
 			switch (this.DrawOrder)
 			{
 				case SpriteDrawOrder.NewDrawnFirst:
 					// The next link is read before drawing, so a walk continues even if Draw
 					// unlinks the current sprite.
-					for (temp = this.tail; temp != null; temp = prev)
+					for (temp = this.tail; temp != null; temp = nextToDraw)
 					{
-						prev = temp.prev;
+						nextToDraw = temp.prev;
 						temp.Draw(g);
 					}
 					break;
 				case SpriteDrawOrder.OldDrawnFirst:
-					for (temp = this.head; temp != null; temp = prev)
+					for (temp = this.head; temp != null; temp = nextToDraw)
 					{
-						prev = temp.next;
+						nextToDraw = temp.next;
 						temp.Draw(g);
 					}
 					break;
