@@ -79,20 +79,20 @@ namespace Arkanoid.Tests
 		public void TheIntroFadesTheSecondLogoInAfterThreeSecondsAndEndsAfterEightOrOnAClick()
 		{
 			AuroraIntro intro = (AuroraIntro)Mode;
-			Sprite fadeOut = (Sprite)Reach.Get(intro, "fadeOut");
+			Sprite fadeIn = (Sprite)Reach.Get(intro, "fadeIn");
 			Assert.True(intro.Update());
-			Assert.Equal(0F, fadeOut.Opacity);
+			Assert.Equal(0F, fadeIn.Opacity);
 
 			Reach.Set(intro, "initialTickCount", Environment.TickCount - 3100);
 			Assert.True(intro.Update());
-			Assert.True(fadeOut.Opacity > 0F);
+			Assert.True(fadeIn.Opacity > 0F);
 
 			// Past eight seconds it still waits for the fade to finish.
 			Reach.Set(intro, "initialTickCount", Environment.TickCount - 8100);
 			int frames = 1;
 			while (intro.Update())
 				frames++;
-			Assert.Equal(1F, fadeOut.Opacity);
+			Assert.Equal(1F, fadeIn.Opacity);
 			Assert.True(frames >= 30);
 
 			AuroraIntro clicked = new AuroraIntro((BackBuffer)Reach.Get(form, "backBuffer"));

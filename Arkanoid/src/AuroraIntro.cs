@@ -18,7 +18,7 @@ namespace Arkanoid
 		// first aurora logo sprite
 		private Sprite logo;
 		// second (fading) aurora logo sprite
-		private Sprite fadeOut;
+		private Sprite fadeIn;
 		// intro sound
 		private Sound sound;
 		private bool soundPlayed = false;
@@ -38,9 +38,9 @@ namespace Arkanoid
 			logo = new Sprite();
 			logo.LoadImage( "Graphics/aurora1.jpg" );
 
-			fadeOut = new Sprite();
-			fadeOut.LoadImage( "Graphics/aurora2.jpg" );
-			fadeOut.Opacity = 0;
+			fadeIn = new Sprite();
+			fadeIn.LoadImage( "Graphics/aurora2.jpg" );
+			fadeIn.Opacity = 0;
 
 			sound = new Sound();
 		}
@@ -59,13 +59,13 @@ namespace Arkanoid
 				{
 					soundPlayed = true;
 				}
-				fadeOut.Opacity += deltaOpacity;
-				fadeOut.Draw( g );
+				fadeIn.Opacity += deltaOpacity;
+				fadeIn.Draw( g );
 			}
 
 			// Ends only when the fade is complete and the total time has passed, returning before
 			// the last Flip.
-			if( fadeOut.Opacity >= 1.0F &&
+			if( fadeIn.Opacity >= 1.0F &&
 				Environment.TickCount >= totalTickCount + initialTickCount ) return false;
 
 			backBuffer.Flip();
