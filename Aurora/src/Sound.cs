@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -10,31 +11,27 @@ namespace Aurora
 	public class Sound
 	{
 		[DllImport("winmm.dll")]
-		public static extern long PlaySound(string lpszName, long hModule, long dwFlags);
-
-		private string filename;
+		public static extern bool PlaySound(string lpszName, IntPtr hModule, uint dwFlags);
 
 		#region Asynchronous
 		/// <summary>
-		/// Each call starts a new thread; the file name is kept in a field the thread reads, so
-		/// back-to-back calls may share the later name.
+		/// Each call starts a new thread and hands it its own file name.
 		/// </summary>
 		public void PlaySound(string wavefile)
 		{
-			this.filename = wavefile;
-			Thread thread = new Thread(new ThreadStart(this.PlaySoundThread));
-			thread.Start();
+			Thread thread = new Thread(new ParameterizedThreadStart(this.PlaySoundThread));
+			thread.Start(wavefile);
 		}
-		private void PlaySoundThread()
+		private void PlaySoundThread(object wavefile)
 		{
-			PlaySound(this.filename, 0, 0);
+			PlaySound((string)wavefile, IntPtr.Zero, 0);
 		}
 		#endregion
 
 		#region Synchronous
 		public void PlaySoundSynchronous(string wavefile)
 		{
-			PlaySound(wavefile, 0, 0);
+			PlaySound(wavefile, IntPtr.Zero, 0);
 		}
 		#endregion
 	}

@@ -13,7 +13,7 @@ static uint32_t le32(const unsigned char *p)
 	return p[0] | p[1] << 8 | p[2] << 16 | (uint32_t)p[3] << 24;
 }
 
-long PlaySound(const char *name, long module, long flags)
+int PlaySound(const char *name, void *module, uint32_t flags)
 {
 	unsigned char header[12], chunk[8], format[16];
 	uint32_t byteRate = 0, size;
