@@ -90,6 +90,11 @@ namespace Arkanoid.Tests
 			s.GreenGlow = 1;
 			s.Draw(g);
 			Reach.Near(Color.Lime, target.GetPixel(1, 1));
+
+			s = Sheet(4, 4, Color.Red);
+			s.Negative = true;
+			s.Draw(g);
+			Reach.Near(Color.Cyan, target.GetPixel(1, 1));
 		}
 
 		[Fact]

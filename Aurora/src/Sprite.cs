@@ -275,8 +275,8 @@ namespace Aurora
 				else if (this.redGlow > 1.0f)
 					this.redGlow = 1.0f;
 				// Row 4 is the constant-offset row; this adds redGlow to every pixel's red
-				// channel.
-				this.colorMatrix.Matrix40 = this.redGlow;
+				// channel, on top of the 1 that Negative adds.
+				this.colorMatrix.Matrix40 = this.redGlow + (this.negative ? 1.0f : 0.0f);
 				this.imageAttributes.SetColorMatrix(this.colorMatrix,
 					ColorMatrixFlag.Default,
 					ColorAdjustType.Bitmap);
@@ -292,7 +292,7 @@ namespace Aurora
 					this.greenGlow = 0.0f;
 				else if (this.greenGlow > 1.0f)
 					this.greenGlow = 1.0f;
-				this.colorMatrix.Matrix41 = this.greenGlow;
+				this.colorMatrix.Matrix41 = this.greenGlow + (this.negative ? 1.0f : 0.0f);
 				this.imageAttributes.SetColorMatrix(this.colorMatrix,
 					ColorMatrixFlag.Default,
 					ColorAdjustType.Bitmap);
@@ -308,7 +308,7 @@ namespace Aurora
 					this.blueGlow = 0.0f;
 				else if (this.blueGlow > 1.0f)
 					this.blueGlow = 1.0f;
-				this.colorMatrix.Matrix42 = this.blueGlow;
+				this.colorMatrix.Matrix42 = this.blueGlow + (this.negative ? 1.0f : 0.0f);
 				this.imageAttributes.SetColorMatrix(this.colorMatrix,
 					ColorMatrixFlag.Default,
 					ColorAdjustType.Bitmap);
@@ -391,6 +391,11 @@ namespace Aurora
 					this.colorMatrix.Matrix11 = Math.Abs(this.colorMatrix.Matrix11);
 					this.colorMatrix.Matrix22 = Math.Abs(this.colorMatrix.Matrix22);
 				}
+				// Row 4 adds 1 to each negated channel, so a channel c draws as 1 - c.
+				float offset = this.negative ? 1.0f : 0.0f;
+				this.colorMatrix.Matrix40 = this.redGlow + offset;
+				this.colorMatrix.Matrix41 = this.greenGlow + offset;
+				this.colorMatrix.Matrix42 = this.blueGlow + offset;
 
 				this.imageAttributes.SetColorMatrix(this.colorMatrix,
 					ColorMatrixFlag.Default,
@@ -574,7 +579,8 @@ namespace Aurora
 											(int)(this.Y + this.collisionBox.Top * this.Height),
 											(int)(this.Width - this.collisionBox.Right * this.Width),
 											(int)(this.Height - this.collisionBox.Bottom * this.Height));
-				g.DrawRectangle(new Pen(Brushes.Blue, 3.0f), r);
+				using (Pen pen = new Pen(Brushes.Blue, 3.0f))
+					g.DrawRectangle(pen, r);
 			}
 		}
 		#endregion
