@@ -69,6 +69,7 @@ namespace Arkanoid
 				if( bgDirection < bgNextDirection )
 					bgDirection++;
 				else bgDirection --;
+				background.Dispose();
 				background = new LinearGradientBrush( backBuffer.ClientRectangle, bgColor1, bgColor2, bgDirection );
 			}
 
@@ -79,19 +80,21 @@ namespace Arkanoid
 
 			if ( showWarningMessage ){
 				string s = "Click on the game to lock the mouse. Press Escape at any time to free the mouse.";
-				Font f = new Font( "Arial", 14, FontStyle.Bold | FontStyle.Italic );
-				SizeF sz = g.MeasureString( s, f );
-				// Right-aligns the hint using the bold italic measure, though it is drawn in
-				// regular Arial.
-				float x = backBuffer.ClientRectangle.Width - sz.Width;
-				float y = sz.Height;
-				g.DrawString( s, new Font( "Arial", 14 ), new SolidBrush( Color.Black ), x, y );
-				// Four black copies offset by up to 2 pixels form a shadow; the red copy is drawn
-				// last so it sits on top.
-				g.DrawString( s, new Font( "Arial", 14 ), new SolidBrush( Color.Black ), x + 2, y );
-				g.DrawString( s, new Font( "Arial", 14 ), new SolidBrush( Color.Black ), x, y + 2 );
-				g.DrawString( s, new Font( "Arial", 14 ), new SolidBrush( Color.Black ), x + 2, y + 2 );
-				g.DrawString( s, new Font( "Arial", 14 ), new SolidBrush ( Color.Red ), x + 2, y + 2 );
+				using( Font f = new Font( "Arial", 14, FontStyle.Bold | FontStyle.Italic ), regular = new Font( "Arial", 14 ) )
+				{
+					SizeF sz = g.MeasureString( s, f );
+					// Right-aligns the hint using the bold italic measure, though it is drawn in
+					// regular Arial.
+					float x = backBuffer.ClientRectangle.Width - sz.Width;
+					float y = sz.Height;
+					g.DrawString( s, regular, Brushes.Black, x, y );
+					// Four black copies offset by up to 2 pixels form a shadow; the red copy is drawn
+					// last so it sits on top.
+					g.DrawString( s, regular, Brushes.Black, x + 2, y );
+					g.DrawString( s, regular, Brushes.Black, x, y + 2 );
+					g.DrawString( s, regular, Brushes.Black, x + 2, y + 2 );
+					g.DrawString( s, regular, Brushes.Red, x + 2, y + 2 );
+				}
 			}
 			// Flip comes after all drawing so the frame appears complete.
 			backBuffer.Flip();
