@@ -45,15 +45,18 @@ namespace Arkanoid
 			// Four copies in the outline colour are drawn at offsets of 0 or 4 pixels in each
 			// direction, then the main colour at 2,2 on top, so a 2-pixel border shows around the
 			// text.
-			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect1);
-			rect3.Offset(x1 * 2, 0);
-			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect3);
-			rect2.Offset(0, y1 * 2);
-			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rect2);
-			rectF1.Offset(x1 * 2, y1 * 2);
-			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), rectF1);
-			rect1.Offset(x1, y1);
-			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor2), rect1);
+			using (SolidBrush brush = new SolidBrush(ForeColor), brush2 = new SolidBrush(ForeColor2))
+			{
+				e.Graphics.DrawString(Text, Font, brush, rect1);
+				rect3.Offset(x1 * 2, 0);
+				e.Graphics.DrawString(Text, Font, brush, rect3);
+				rect2.Offset(0, y1 * 2);
+				e.Graphics.DrawString(Text, Font, brush, rect2);
+				rectF1.Offset(x1 * 2, y1 * 2);
+				e.Graphics.DrawString(Text, Font, brush, rectF1);
+				rect1.Offset(x1, y1);
+				e.Graphics.DrawString(Text, Font, brush2, rect1);
+			}
 		}
 
 

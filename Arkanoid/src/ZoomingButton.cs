@@ -70,6 +70,7 @@ namespace Arkanoid
 		{
 			// Each fresh hover starts with growth.
 			sizeIncreasing = true;
+			base.OnMouseEnter(e);
 		}
 	
 
