@@ -108,6 +108,9 @@ namespace Arkanoid
 						// Starting a new game
 					case "Game Menu":
 						gameMode = new ArkanoidGame(this, backBuffer);
+						// A quality checked in Special Effects before the game began applies to it.
+						gameMode.SetGraphicsQuality(cmGraphicsLow.Checked ? GameMode.GraphicsQuality.Low :
+							cmGraphicsHigh.Checked ? GameMode.GraphicsQuality.High : GameMode.GraphicsQuality.Medium);
 						newGameButton.Hide();
 						anotherButton.Hide();
 						// Gives keyboard focus back to the form so its KeyDown handler receives
